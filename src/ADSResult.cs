@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ADSResult {
+    None = 0,
+    DoubleMoneyReward,
+    StartSession
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ADSWorkMode {
+    WithoutADS = 0,
+    ADS_TestMode,
+    ADS_WorkMode
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum BirdState {
+    None = 0,
+    Fly,
+    Seat
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum BirdStateMain {
+    None = 0,
+    Fly,
+    Seat
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CharacterSkin : MonoBehaviour
+{
+    public SkinType type;
+    public AudioClip shoutSFX;
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ControlType {
+    PC = 0,
+    Android = 1,
+    iPhone = 2
+}

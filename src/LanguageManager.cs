@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LanguageManager : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+
+	void Update () 
+	{
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LocalizedObjectTester : LocalizedObject
+{
+    public void SetLanguage(SystemLanguage language)
+    {
+        LocalizationDictionary.SetLanguage(language);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum PaymentType {
+    SimpleMoney,
+    ProMoney,
+    RealMoney,
+}

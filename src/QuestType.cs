@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum QuestType {
+    None = 0,
+    HoldTimeSession,
+    HoldTimeTotal,
+    HoldBirdsSession,
+    HoldBirdsTotal,
+    KickBirdsSession,
+    KickBirdsTotal,
+    BalanceCount
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Subject {
+    void RegisterObserver(Observer observer);
+    void RemoveObserver(Observer ovserver);
+    void notifyObservers();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum SwingActualState {
+    None = 0,
+    PlayMode,
+    Stop,
+}
