@@ -19,6 +19,7 @@ public class AchManager : MonoBehaviour
         CreateSingleton();
 
         CreateList();
+        GameManager.OnGameStart += ResetSessionValues;
 
         isInitialized = true;
     }
@@ -30,6 +31,7 @@ public class AchManager : MonoBehaviour
 
     void OnDestroy()
     {
+        GameManager.OnGameStart -= ResetSessionValues;
         instance = null;
         isInitialized = false;
     }

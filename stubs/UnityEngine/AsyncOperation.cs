@@ -1,0 +1,13 @@
+// Stand-in for Unity's engine: a scene loading in the background.
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        internal string sceneName;
+        internal bool ready;
+
+        public bool allowSceneActivation { get; set; } = true;
+        public bool isDone { get; internal set; }
+        public float progress { get; internal set; }
+    }
+}
