@@ -23,7 +23,7 @@ public class ADSSessionTracker : MonoBehaviour
     {
         roundsCount++;
 
-        if (!IsADRound())
+        if (!IsADRound() || ADS.instance.workMode == ADSWorkMode.WithoutADS)
             return false;
 
         ADS.instance.ShowUnskippedVideo(ADSResult.StartSession);
