@@ -61,7 +61,7 @@ public static class G
     }
 
     // Launches MainScene as the example builds it; `before` sets saved data first.
-    public static void Main(Action before = null, bool fresh = true, bool agreed = true)
+    public static void Launch(Action before = null, bool fresh = true, bool agreed = true)
     {
         if (fresh)
             Fresh();

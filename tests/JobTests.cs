@@ -53,7 +53,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J02_GdprGatesTheMenuUntilAgreed()
     {
-        G.Main(agreed: false);
+        G.Launch(agreed: false);
         Assert.True(G.Shown(MainMenuScreen.instance) && !G.Shown(GDPRScreen.instance));
         foreach (string button in new[] { "Play", "Shop", "Bank", "Settings" })
             Assert.Null(G.Click(button));
@@ -64,7 +64,7 @@ public class JobTests : IDisposable
         Assert.False(G.Shown(GDPRScreen.instance));
         Assert.Null(G.Click("Settings"));
         Assert.True(G.Shown(SettingsScreen.instance));
-        G.Main(fresh: false, agreed: false);
+        G.Launch(fresh: false, agreed: false);
         Assert.Null(G.Click("Bank"));
         Assert.True(G.Shown(BankScreen.instance) && !G.Shown(GDPRScreen.instance));
     }
@@ -72,7 +72,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J03_RoundCountsDownDriftsIsHeldAndEndsAtALimit()
     {
-        G.Main();
+        G.Launch();
         GameScreen game = GameScreen.instance;
         Assert.Null(G.Click("Play"));
         Assert.True(G.Shown(game) && !G.Shown(MainMenuScreen.instance));
@@ -103,7 +103,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J04_BirdsLandOnAFreePointWeighAndFlyAwayForScores()
     {
-        G.Main(() => G.SetQuests(QuestType.HoldBirdsSession, 99, QuestType.HoldBirdsTotal, 99));
+        G.Launch(() => G.SetQuests(QuestType.HoldBirdsSession, 99, QuestType.HoldBirdsTotal, 99));
         G.Play();
         G.Balance(60f, () => BalanceTimer.birdsCount > 0);
         Bird bird = Object.FindObjectsOfType<Bird>().Single(b => b.state == BirdStateMain.Seat);
@@ -124,7 +124,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J05_TappingABirdKicksItAwayOnce()
     {
-        G.Main(() => G.SetQuests(QuestType.KickBirdsSession, 99, QuestType.KickBirdsTotal, 99));
+        G.Launch(() => G.SetQuests(QuestType.KickBirdsSession, 99, QuestType.KickBirdsTotal, 99));
         G.Play();
         bool OnScreen(Bird b)
         {
@@ -153,7 +153,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J06_GameOverShowsTimeCoinsExperienceAndLevelReward()
     {
-        G.Main();
+        G.Launch();
         int start = LevelManager.instance.GetNextLevelExperience() - 10, rate = ScoresToMoneyConverter.instance.scoresToMoneyExchangeRate;
         LevelManager.instance.AddPlayerExperience(start);
         Analytics.recordedEvents.Clear();
@@ -189,7 +189,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J07_WatchingTheVideoDoublesTheRoundsCoins()
     {
-        G.Main();
+        G.Launch();
         int rate = ScoresToMoneyConverter.instance.scoresToMoneyExchangeRate;
         G.Play();
         G.Balance(3f);
@@ -210,7 +210,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J08_EveryThirdRoundStartsAfterAVideo()
     {
-        G.Main();
+        G.Launch();
         var videos = new List<bool>();
         for (int round = 1; round <= 3; round++)
         {
@@ -229,7 +229,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J09_PauseShowsQuestsContinueCountsDownMenuStops()
     {
-        G.Main();
+        G.Launch();
         G.Play();
         G.Balance(1f);
         Assert.Null(G.Click("Pause"));
@@ -260,7 +260,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J10_QuestCompletesRewardsIsReplacedAndSaved()
     {
-        G.Main(() => G.SetQuests(QuestType.HoldTimeSession, 2, QuestType.BalanceCount, 3));
+        G.Launch(() => G.SetQuests(QuestType.HoldTimeSession, 2, QuestType.BalanceCount, 3));
         G.Play();
         G.Balance(2.5f);
         Quest next = QuestManager.instance.GetFirstQuestData();
@@ -274,14 +274,14 @@ public class JobTests : IDisposable
         Host.Run(3f);
         Assert.Empty(Object.FindObjectsOfType<QuestPopup>());
         G.TipOver();
-        G.Main(fresh: false);
+        G.Launch(fresh: false);
         Assert.Equal("1 / 3", QuestManager.instance.GetSecondQuestData().GetValueString());
     }
 
     [Fact]
     public void J11_AchievementsLevelUpSessionValuesRestartToastsQueue()
     {
-        G.Main();
+        G.Launch();
         AchManager ach = AchManager.instance;
         int first = ach.timeOneLife.levelValues[0];
         G.Play();
@@ -315,7 +315,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J12_ShopBuysWithEnoughCoinsAndSelectsOwnedItems()
     {
-        G.Main();
+        G.Launch();
         ScrOb_ShopItem cowboy = ShopBase.instance.skins[1], ninja = ShopBase.instance.skins[2], pixel = ShopBase.instance.boards[2];
         Bank.AddSimpleMoney(ninja.price - 1);
         Bank.AddProMoney(pixel.price);
@@ -337,7 +337,7 @@ public class JobTests : IDisposable
         Assert.Equal(new[] { false, true, false, false, false, false, true }, InUse());
         Assert.Null(G.Click("Back"));
         Assert.True(G.Shown(MainMenuScreen.instance) && !G.Shown(ShopScreen.instance));
-        G.Main(fresh: false);
+        G.Launch(fresh: false);
         Assert.Equal((SkinType.Cowboy, BoardSkinType.Pixel, ninja.price - 1 - cowboy.price, true),
             (SkinController.instance.currentSkinType, BoardSkinController.currentSkin, Bank.simpleMoney, ShopBase.instance.skins[1].isPurchased));
     }
@@ -345,7 +345,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J13_BankSellsAProCoinPackAndTheStoreRefusesRealMoney()
     {
-        G.Main();
+        G.Launch();
         ScrOb_BankItem realPack = ShopBase.instance.bankItems[0], proPack = ShopBase.instance.bankItems[1];
         Bank.AddProMoney(proPack.price + 1);
         Assert.Null(G.Click("Bank"));
@@ -369,7 +369,7 @@ public class JobTests : IDisposable
     [Fact]
     public void RealMoneyPackPaidAddsItsCoinsEveryTime()
     {
-        G.Main();
+        G.Launch();
         G.Click("Bank");
         UnityPurchasing.answerPaid = true;
         try
@@ -388,7 +388,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J14_SettingsMuteSoundAndSwitchLanguage()
     {
-        G.Main();
+        G.Launch();
         Assert.Null(G.Click("Settings"));
         SoundMuteBtn mute = SettingsScreen.instance.GetComponentInChildren<SoundMuteBtn>();
         AudioSource audio = SFX.instance.GetComponent<AudioSource>();
@@ -404,7 +404,7 @@ public class JobTests : IDisposable
         Assert.Contains("[Settings] Настройки", View.Describe());
         Assert.Null(G.Click("Back"));
         Assert.True(G.Shown(MainMenuScreen.instance) && !G.Shown(SettingsScreen.instance));
-        G.Main(fresh: false);
+        G.Launch(fresh: false);
         Assert.Equal((SystemLanguage.Russian, true), (LocalizationProperties.currentLanguage, AudioSettings.isMute == false));
         Assert.Contains("Play \"Играть\"", View.Describe());
     }
@@ -412,7 +412,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J15_DictionaryFromCsvAndAFailedDownloadFallsBackOffline()
     {
-        G.Main(() => PlayerPrefs.SetString("LANGUAGE", "Russian"));
+        G.Launch(() => PlayerPrefs.SetString("LANGUAGE", "Russian"));
         Assert.Equal(("Мы используем ваши данные для показа рекламы и подсчёта игр.\nНажмите ОК, чтобы согласиться.", "EMPTY_EMPTY"),
             (LocalizationDictionary.GetWords("ID_GDPR_TEXT"), LocalizationDictionary.GetWords("ID_MISSING")));
         G.Fresh();
@@ -431,7 +431,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J16_RateMeShowsOnReturnToMenuWhenDue()
     {
-        G.Main();
+        G.Launch();
         RateMeScreen rate = RateMeScreen.instance;
         void Due() => PlayerPrefs.SetString("RATE_ME_DATE_TIME", DateTime.Now.AddMinutes(-5).ToString());
         Due();
@@ -502,7 +502,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J18_MoneyPanelRecordAcrossLaunchesAndHardReset()
     {
-        G.Main(() => PlayerPrefs.SetInt("PRO_MONEY", 3));
+        G.Launch(() => PlayerPrefs.SetInt("PRO_MONEY", 3));
         MoneyPanel panel = MainMenuScreen.instance.GetComponentInChildren<MoneyPanel>();
         Bank.AddSimpleMoney(42);
         Host.Run(0.2f);
@@ -512,12 +512,12 @@ public class JobTests : IDisposable
         G.TipOver();
         int record = BalanceTimer.balancingTimeRecord;
         Assert.True(record >= 3);
-        G.Main(fresh: false);
+        G.Launch(fresh: false);
         Assert.Equal((record, record), (BalanceTimer.balancingTimeRecord, AchManager.instance.balanceAllTime.value));
         Cleaner.instance.HardReset();
         Assert.Equal(0, AchManager.instance.balanceAllTime.value);
         Assert.DoesNotContain(Cleaner.instance.prefKeys, PlayerPrefs.HasKey);
-        G.Main(fresh: false, agreed: false);
+        G.Launch(fresh: false, agreed: false);
         Assert.Equal(("00:00", 0, 0, false), (BalanceTimer.instance.GetRecordBalancingTimeString(), Bank.simpleMoney,
             AchManager.instance.balanceAllTime.value, GDPRScreen.agreementReceived));
     }
@@ -525,7 +525,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J19_WorldEffectsFollowTimeAndTheSwing()
     {
-        G.Main();
+        G.Launch();
         Transform cloud = Object.FindObjectsOfType<CloudMotion>().Single().transform;
         Transform hills = Object.FindObjectsOfType<ParallaxStatic>().Single().transform;
         float cloudX = cloud.position.x;
@@ -549,7 +549,7 @@ public class JobTests : IDisposable
     [Fact]
     public void J19_PopupsDeactivateAfterTheirTimeAndTextEffectsPlay()
     {
-        G.Main();
+        G.Launch();
         PopupController popups = PopupController.instance;
         popups.MakePopupCloud(Camera.main.transform);
         popups.MakePopupCloud(Camera.main.transform);

@@ -282,7 +282,7 @@ public class RuleTests
     [Fact]
     public void WithoutAdsNoRoundWaitsAndTheRewardComesAtOnce()
     {
-        G.Main();
+        G.Launch();
         ADS.instance.workMode = ADSWorkMode.WithoutADS;
         Assert.Equal(new[] { false, false, false }, Enumerable.Range(0, 3).Select(i => ADSSessionTracker.instance.NeedToShowAD()));
         int rate = ScoresToMoneyConverter.instance.scoresToMoneyExchangeRate;

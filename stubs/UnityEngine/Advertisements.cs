@@ -12,11 +12,6 @@ namespace UnityEngine.Advertisements
             isInitialized = true;
         }
 
-        public static bool IsReady(string placementId)
-        {
-            return isInitialized;
-        }
-
         public static void Show(string placementId, ShowOptions options)
         {
             Debug.Log("Ad shown: " + placementId);

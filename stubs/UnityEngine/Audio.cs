@@ -20,20 +20,11 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool mute;
-
         float playingUntil = -1f;
 
         public bool isPlaying
         {
             get { return Time.unscaledTime < playingUntil; }
-        }
-
-        public void Play()
-        {
-            playingUntil = clip == null ? -1f : Time.unscaledTime + clip.length;
         }
 
         public void PlayOneShot(AudioClip oneShot)
@@ -42,11 +33,6 @@ namespace UnityEngine
             {
                 playingUntil = Mathf.Max(playingUntil, Time.unscaledTime + oneShot.length);
             }
-        }
-
-        public void Stop()
-        {
-            playingUntil = -1f;
         }
     }
 }

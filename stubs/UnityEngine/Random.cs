@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            random = new System.Random(seed);
-        }
-
         public static int Range(int min, int max)
         {
             return max > min ? random.Next(min, max) : min;
