@@ -95,7 +95,7 @@ public class GameOverScreen : UIScreen
 
         float oldExperienceNormalized = LevelManager.instance.GetLevelScoresNormalized();        
         
-        if(newExperienceScores > nextLevelExperience)
+        if(newExperienceScores >= nextLevelExperience)
         {
             RegisterNewLevel(newExperienceScores);
 

@@ -187,6 +187,18 @@ public class JobTests : IDisposable
     }
 
     [Fact]
+    public void LevelUpWhenTheRoundLandsExactlyOnTheNextLevel()
+    {
+        G.Launch();
+        LevelManager.instance.AddPlayerExperience(LevelManager.instance.GetNextLevelExperience() - 50);
+        SessionScores.instance.AddDoneObjectivesScores(50);
+        GameOverScreen.instance.ShowAnim();
+        GameOverScreen.instance.ShowTransite();
+        Host.Run(3f);
+        Assert.Equal((2, GameOverScreen.instance.levelRewardPopup.proMoneyReward), (LevelManager.instance.GetLevel(), Bank.proMoney));
+    }
+
+    [Fact]
     public void J07_WatchingTheVideoDoublesTheRoundsCoins()
     {
         G.Launch();
