@@ -138,6 +138,7 @@ public static class View
         StringBuilder sb = new StringBuilder("(world) swing ");
         float angle = SwingBalancing.instance.GetComponent<HingeJoint2D>().jointAngle;
         sb.Append(angle.ToString("+0.0;-0.0;0.0", CultureInfo.InvariantCulture)).Append(" deg");
+        sb.Append(angle > 0 ? " (leans left: push right)" : angle < 0 ? " (leans right: push left)" : "");
         sb.Append(Time.timeScale == 0 ? ", paused" : "");
         if (SkinController.instance != null)
         {
