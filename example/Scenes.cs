@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -91,6 +92,8 @@ public static class Scenes
             BoardItem(BoardSkinType.Bough, "ID_BOARD_BOUGH", PaymentType.SimpleMoney, 10),
             BoardItem(BoardSkinType.Pixel, "ID_BOARD_PIXEL", PaymentType.ProMoney, 5)
         };
+        cleaner.prefKeys = cleaner.prefKeys.Concat(shop.skins.Concat<ScrOb_ShopItem>(shop.boards)
+            .Select(item => "PURCHASED_" + item.name)).ToArray();
         shop.bankItems = new[]
         {
             Pack("CoinsSmall", "ID_PACK_COINS_SMALL", PaymentType.RealMoney, 0, 500, "coins_small"),

@@ -21,7 +21,7 @@ public static class View
         names.Clear();
         foreach (UIScreen screen in UnityEngine.Object.FindObjectsOfType<UIScreen>())
         {
-            if (screen.GetComponent<Animator>().GetBool("shown"))
+            if (Shown(screen))
             {
                 Block(sb, screen.transform);
             }
@@ -113,9 +113,34 @@ public static class View
         {
             target.RemoveAll(s => s.Length == 0 || s == Name(g));
             string labels = target.Count > 0 ? " \"" + string.Join(", ", target) + "\"" : "";
-            btns.Add("(" + number + ") " + Name(g) + labels + (button.interactable ? "" : " [off]"));
+            btns.Add("(" + number + ") " + Name(g) + labels + (button.interactable ? "" : " [off]") + (Covered(button) ? " [covered]" : ""));
             names[number - 1] += "\n" + string.Join("\n", target);
         }
+    }
+
+    static bool Shown(Component screen)
+    {
+        return screen.GetComponent<Animator>().GetBool("shown");
+    }
+
+    // InterfaceManager keeps its screens in one parent: a later shown sibling lies over an earlier screen.
+    static bool Covered(Button button)
+    {
+        UIScreen screen = button.GetComponentInParent<UIScreen>();
+        if (screen == null || screen.transform.parent == null)
+        {
+            return false;
+        }
+        bool later = false;
+        foreach (Transform sibling in screen.transform.parent)
+        {
+            if (later && sibling.GetComponent<UIScreen>() != null && Shown(sibling))
+            {
+                return true;
+            }
+            later |= sibling == screen.transform;
+        }
+        return false;
     }
 
     // The level reward popup is only seen while its animator shows it.
@@ -214,7 +239,7 @@ public static class View
         return "no bird on the screen";
     }
 
-    // A button of the last print, by number, name or label; clicked only if shown and interactable.
+    // A button of the last print, by number, name or label; clicked only if shown, not covered and interactable.
     static string Click(string what)
     {
         int index;
@@ -231,6 +256,10 @@ public static class View
         if (button == null || !button.gameObject.activeInHierarchy || !button.interactable)
         {
             return "that button does not answer now";
+        }
+        if (Covered(button))
+        {
+            return "that button is covered by another screen";
         }
         button.onClick.Invoke();
         Host.Run(ClickTime);

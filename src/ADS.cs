@@ -52,8 +52,6 @@ public class ADS : MonoBehaviour
 
     private void ShowRewardedVideo(ADSResult result)
     {
-        InitializeAdvertisement();
-
         ShowOptions options = new ShowOptions();
         options.resultCallback = showResult => HandleShowResult(showResult, result);
 

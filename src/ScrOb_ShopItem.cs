@@ -125,7 +125,7 @@ public class ScrOb_ShopItem : ScriptableObject
         return false;
     }
 
-    protected virtual string GetPrefsKey()
+    private string GetPrefsKey()
     {
         return PREF_KEY_PURCHASED + name;
     }

@@ -7,8 +7,6 @@ public class ScrOb_ShopItemBoard : ScrOb_ShopItem
     public BoardSkinType boardSkinType;
     public GameObject boardPref;
 
-    private const string PREF_KEY_BOARD_PURCHASED = "BOARD_PURCHASED_";
-
     public override void Select()
     {
         BoardSkinController.instance.SetSkin(boardSkinType);
@@ -22,10 +20,5 @@ public class ScrOb_ShopItemBoard : ScrOb_ShopItem
     protected override bool IsOwnedByDefault()
     {
         return boardSkinType == BoardSkinType.Default;
-    }
-
-    protected override string GetPrefsKey()
-    {
-        return PREF_KEY_BOARD_PURCHASED + boardSkinType;
     }
 }

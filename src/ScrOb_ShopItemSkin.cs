@@ -7,8 +7,6 @@ public class ScrOb_ShopItemSkin : ScrOb_ShopItem
     public SkinType skinType;
     public GameObject skinPref;
 
-    private const string PREF_KEY_SKIN_PURCHASED = "SKIN_PURCHASED_";
-
     public override void Select()
     {
         SkinController.instance.SetSkin(skinType);
@@ -22,10 +20,5 @@ public class ScrOb_ShopItemSkin : ScrOb_ShopItem
     protected override bool IsOwnedByDefault()
     {
         return skinType == SkinType.Default;
-    }
-
-    protected override string GetPrefsKey()
-    {
-        return PREF_KEY_SKIN_PURCHASED + skinType;
     }
 }

@@ -28,7 +28,6 @@ public class ShopBase : MonoBehaviour
     {
         LoadItems(skins);
         LoadItems(boards);
-        LoadItems(bankItems);
     }
 
     private void LoadItems(ScrOb_ShopItem[] items)

@@ -56,8 +56,12 @@ public class JobTests : IDisposable
         G.Launch(agreed: false);
         Assert.True(G.Shown(MainMenuScreen.instance) && !G.Shown(GDPRScreen.instance));
         foreach (string button in new[] { "Play", "Shop", "Bank", "Settings" })
+        {
             Assert.Null(G.Click(button));
-        Assert.True(G.Shown(GDPRScreen.instance));
+            Assert.True(G.Shown(GDPRScreen.instance));
+            GDPRScreen.instance.HideAnim();
+        }
+        GDPRScreen.instance.ShowAnim();
         Assert.DoesNotContain(new UIScreen[] { GameScreen.instance, ShopScreen.instance, BankScreen.instance, SettingsScreen.instance }, G.Shown);
         Assert.Contains("Open URL: https://privacy.example/policy", G.Out(() => G.Click("Link")));
         Assert.Null(G.Click("OK"));
@@ -519,6 +523,7 @@ public class JobTests : IDisposable
         Bank.AddSimpleMoney(42);
         Host.Run(0.2f);
         Assert.Equal(("42", "3"), (panel.simpleMoneyField.text, panel.proMoneyField.text));
+        ShopBase.instance.skins[1].Purchase();
         G.Play();
         G.Balance(3f);
         G.TipOver();
@@ -532,6 +537,7 @@ public class JobTests : IDisposable
         G.Launch(fresh: false, agreed: false);
         Assert.Equal(("00:00", 0, 0, false), (BalanceTimer.instance.GetRecordBalancingTimeString(), Bank.simpleMoney,
             AchManager.instance.balanceAllTime.value, GDPRScreen.agreementReceived));
+        Assert.False(ShopBase.instance.skins[1].isPurchased);
     }
 
     [Fact]
