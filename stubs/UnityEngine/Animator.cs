@@ -1,13 +1,10 @@
-// Stand-in for Unity's Animator: keeps its parameters; no state machine, one clip of a length the host sets.
+// Stand-in for Unity's Animator: keeps its parameters; no state machine, one clip of 1 s.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        // Stand-in only: the length of the clip GetCurrentAnimatorClipInfo gives.
-        public float clipLength = 1f;
-
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
@@ -53,7 +50,7 @@ namespace UnityEngine
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            return new AnimatorClipInfo[] { new AnimatorClipInfo(new AnimationClip(clipLength)) };
+            return new AnimatorClipInfo[] { new AnimatorClipInfo(new AnimationClip(1f)) };
         }
     }
 

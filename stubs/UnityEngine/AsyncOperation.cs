@@ -7,7 +7,6 @@ namespace UnityEngine
         internal bool ready;
 
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone { get; internal set; }
         public float progress { get; internal set; }
     }
 }

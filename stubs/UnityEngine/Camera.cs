@@ -4,22 +4,15 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float nearClipPlane = 0.3f;
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
-        // The first camera created that is enabled and active.
+        // The first camera created that is active.
         public static Camera main
         {
             get
             {
-                foreach (Camera camera in FindObjectsOfType<Camera>())
-                {
-                    if (camera.enabled)
-                    {
-                        return camera;
-                    }
-                }
-                return null;
+                Camera[] cameras = FindObjectsOfType<Camera>();
+                return cameras.Length > 0 ? cameras[0] : null;
             }
         }
 

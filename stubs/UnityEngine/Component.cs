@@ -23,11 +23,6 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        internal virtual bool isEnabled
-        {
-            get { return true; }
-        }
-
         internal void Attach(GameObject go)
         {
             owner = go;
@@ -64,7 +59,7 @@ namespace UnityEngine
                 awoken = true;
                 Host.Send(this, "Awake");
             }
-            bool want = owner.activeInHierarchy && isEnabled;
+            bool want = owner.activeInHierarchy;
             if (!owner.activeInHierarchy)
             {
                 Host.StopCoroutines(this, null);

@@ -10,10 +10,6 @@ namespace UnityEngine
         private Transform tr;
         private bool selfActive = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

@@ -48,10 +48,6 @@ namespace UnityEngine
                 {
                     return JointLimitState2D.Inactive;
                 }
-                if (angleLimits.min >= angleLimits.max)
-                {
-                    return JointLimitState2D.EqualLimits;
-                }
                 float angle = jointAngle;
                 if (angle <= angleLimits.min)
                 {
@@ -82,7 +78,6 @@ namespace UnityEngine
     {
         Inactive,
         LowerLimit,
-        UpperLimit,
-        EqualLimits
+        UpperLimit
     }
 }

@@ -115,10 +115,7 @@ namespace UnityEngine
             }
             try
             {
-                if (m.Invoke(target, null) is IEnumerator routine && target is MonoBehaviour mb)
-                {
-                    mb.StartCoroutine(routine);
-                }
+                m.Invoke(target, null);
             }
             catch (TargetInvocationException e)
             {
@@ -196,8 +193,6 @@ namespace UnityEngine
                     return other.done;
                 case CustomYieldInstruction custom:
                     return !custom.keepWaiting;
-                case AsyncOperation operation:
-                    return operation.isDone;
                 default:
                     return true;
             }

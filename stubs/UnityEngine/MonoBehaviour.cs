@@ -8,11 +8,6 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return Host.StartCoroutine(this, routine, null);
-        }
-
         public Coroutine StartCoroutine(string methodName)
         {
             return StartCoroutine(methodName, null);

@@ -21,11 +21,6 @@ namespace UnityEngine
             return (object)o == null || o.destroyed;
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         public static bool operator ==(Object a, Object b)
         {
             if (IsNull(a) || IsNull(b))
@@ -55,14 +50,9 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Cloner.Instantiate(original, null, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return Cloner.Instantiate(original, parent, true);
+            return Cloner.Instantiate(original, parent);
         }
 
         public static void Destroy(Object obj)

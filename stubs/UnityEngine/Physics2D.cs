@@ -7,7 +7,7 @@ namespace UnityEngine
         {
             foreach (Collider2D collider in Object.FindObjectsOfType<Collider2D>())
             {
-                if (collider.enabled && collider.Contains(point))
+                if (collider.Contains(point))
                 {
                     return collider;
                 }
@@ -18,8 +18,6 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         internal abstract bool Contains(Vector2 point);
     }
 
@@ -30,8 +28,8 @@ namespace UnityEngine
         internal override bool Contains(Vector2 point)
         {
             Vector3 position = transform.position;
-            float dx = point.x - (position.x + offset.x);
-            float dy = point.y - (position.y + offset.y);
+            float dx = point.x - position.x;
+            float dy = point.y - position.y;
             return dx * dx + dy * dy <= radius * radius;
         }
     }

@@ -134,7 +134,7 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         // Stand-in only: false answers every purchase unpaid; only tests set it true.
-        public static bool answerPaid;
+        internal static bool answerPaid;
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: a rotation; Euler angles in Unity's order (z, then x, then y), 0..360.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -54,20 +53,9 @@ namespace UnityEngine
                 double m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
                 double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
                 double m12 = 2 * (y * z - w * x);
-                double ax = Math.Asin(Math.Clamp(-m12, -1, 1)), ay, az;
-                if (Math.Abs(m12) < 0.99999)
-                {
-                    ay = Math.Atan2(m02, m22);
-                    az = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ay = Math.Atan2(-(2 * (x * z - w * y)), 1 - 2 * (y * y + z * z));
-                    az = 0;
-                }
+                double ax = Math.Asin(Math.Clamp(-m12, -1, 1)), ay = Math.Atan2(m02, m22), az = Math.Atan2(m10, m11);
                 return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
             }
-            set { this = Euler(value); }
         }
 
         private static float Degrees(double radians)
@@ -96,11 +84,6 @@ namespace UnityEngine
         private static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

@@ -71,7 +71,6 @@ namespace UnityEngine.SceneManagement
                 Host.Release();
             }
             op.progress = 1;
-            op.isDone = true;
         }
     }
 }
