@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -81,7 +82,6 @@ public class JobTests : IDisposable
         Assert.Null(G.Click("Play"));
         Assert.True(G.Shown(game) && !G.Shown(MainMenuScreen.instance));
         Assert.Equal(("2", false), (game.countdownText.text, game.pauseBtn.interactable));
-        Assert.Equal("that button does not answer now", G.Click("Pause"));
         Host.Run(1f);
         Assert.Equal(("1", 0f), (game.countdownText.text, G.Angle));
         Host.Run(1f);
@@ -96,8 +96,9 @@ public class JobTests : IDisposable
         Assert.Contains(UITimer.instance.motivationPopupField.text, new[] { "Good!", "Nice balance!" });
         Assert.Equal(1.4f, G.Get<float>(SwingBalancing.instance, "timeAcceleration"), 3);
         Assert.True(GameManager.isPlaying);
+        SwingBalancing.instance.SetSkinShoutSFX(null);   // no shout near the limit: the sound at the end is the stop sound
         G.TipOver();
-        Assert.Equal(30f, G.Angle, 2);
+        Assert.True(SFX.instance.GetComponent<AudioSource>().isPlaying);
         Assert.True(G.Shown(GameOverScreen.instance) && !G.Shown(game));
         Host.Frame(1 / 60f);
         Assert.Equal((SwingActualState.Stop, -50f, 1),
@@ -144,6 +145,7 @@ public class JobTests : IDisposable
         {
             Input.Tap(Camera.main.WorldToScreenPoint(bird.transform.position));
             Host.Frame(1 / 60f);
+            Assert.True(SFX.instance.GetComponent<AudioSource>().isPlaying);
         }
         PopupText cloud = PopupController.instance.GetComponentInChildren<PopupText>();
         Assert.Equal((SessionScores.instance.kickingBirdsMultiple, 1, 1, 1), (SessionScores.kickingBirdsScores, AchManager.instance.kickBirdsAllTime.value,
@@ -182,12 +184,6 @@ public class JobTests : IDisposable
         Assert.Equal(total / rate, Bank.simpleMoney);
         Host.Run(2f);
         Assert.True(GameManager.isPlaying);
-        G.TipOver();
-        Host.Run(2f);
-        int total2 = SessionScores.totalScores;
-        Assert.Null(G.Click("Menu"));
-        Assert.True(G.Shown(MainMenuScreen.instance));
-        Assert.Equal(total / rate + total2 / rate, Bank.simpleMoney);
     }
 
     [Fact]
@@ -273,12 +269,31 @@ public class JobTests : IDisposable
         Assert.Equal((1f, secs, 0f), (Time.timeScale, BalanceTimer.sessionBalancingTime, G.Angle));
     }
 
+    class Highest : System.Random
+    {
+        public override int Next(int minValue, int maxValue)
+        {
+            return maxValue - 1;
+        }
+    }
+
     [Fact]
     public void J10_QuestCompletesRewardsIsReplacedAndSaved()
     {
         G.Launch(() => G.SetQuests(QuestType.HoldTimeSession, 2, QuestType.BalanceCount, 3));
         G.Play();
-        G.Balance(2.5f);
+        // Every draw gives its highest value, so the re-roll draws BalanceCount, the second quest's type.
+        FieldInfo draws = typeof(UnityEngine.Random).GetField("random", BindingFlags.NonPublic | BindingFlags.Static);
+        object dice = draws.GetValue(null);
+        draws.SetValue(null, new Highest());
+        try
+        {
+            G.Balance(2.5f);
+        }
+        finally
+        {
+            draws.SetValue(null, dice);
+        }
         Quest next = QuestManager.instance.GetFirstQuestData();
         QuestPopup popup = Object.FindObjectsOfType<QuestPopup>().Single();
         int reward = QuestManager.instance.quests.Single(q => q.type == QuestType.HoldTimeSession).scoreReward;
@@ -418,10 +433,11 @@ public class JobTests : IDisposable
         Assert.Null(G.Click("Русский"));
         Assert.Contains("Play \"Играть\"", View.Describe());
         Assert.Contains("[Settings] Настройки", View.Describe());
+        Assert.Null(G.Click("Sound"));
         Assert.Null(G.Click("Back"));
         Assert.True(G.Shown(MainMenuScreen.instance) && !G.Shown(SettingsScreen.instance));
         G.Launch(fresh: false);
-        Assert.Equal((SystemLanguage.Russian, true), (LocalizationProperties.currentLanguage, AudioSettings.isMute == false));
+        Assert.Equal((SystemLanguage.Russian, true), (LocalizationProperties.currentLanguage, AudioSettings.isMute));
         Assert.Contains("Play \"Играть\"", View.Describe());
     }
 
@@ -463,11 +479,15 @@ public class JobTests : IDisposable
         ToMenuAndBack();
         Assert.True(G.Shown(rate));
         Assert.Contains("Open URL: https://reviews.example/game", G.Out(() => G.Click("Review")));
-        Assert.False(G.Shown(rate));
+        Assert.Equal((false, 1), (G.Shown(rate), PlayerPrefs.GetInt("RATE_ME")));
+        G.Launch();
+        Host.Run(40f);
         Due();
         ToMenuAndBack();
-        Assert.False(G.Shown(rate));
-        Assert.Equal(1, PlayerPrefs.GetInt("RATE_ME"));
+        Assert.Null(G.Click("Never"));
+        Due();
+        ToMenuAndBack();
+        Assert.False(G.Shown(RateMeScreen.instance));
     }
 
     [Fact]

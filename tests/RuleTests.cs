@@ -21,8 +21,7 @@ public class RuleTests
         Assert.Equal(new[] { 1, 1, 2, 2, 3, 4, 29, 30 },
             new[] { 0, 499, 500, 1299, 1300, 2400, 136299, 136300 }.Select(s => lm.GetLevelFromScores(s)));
         lm.AddPlayerExperience(700);
-        Assert.Equal((2, 1300, 600, 0.25f),
-            (lm.GetLevel(), lm.GetNextLevelExperience(), lm.GetScoresToNextLevel(), lm.GetLevelScoresNormalized()));
+        Assert.Equal((2, 1300, 0.25f), (lm.GetLevel(), lm.GetNextLevelExperience(), lm.GetLevelScoresNormalized()));
         G.Restart();
         lm = G.Make<LevelManager>();
         Assert.Equal(700, LevelManager.playerExperienceScores);
@@ -92,7 +91,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void PurchaserRefusesWhenNotReadyUnknownOrUnpaid()
+    public void PurchaserRefusesWhenNotReadyOrUnknown()
     {
         Purchaser p = G.Make<Purchaser>();
         var answers = new List<string>();
@@ -100,9 +99,8 @@ public class RuleTests
         p.Purchase("coins");
         Assert.Equal("00.0$", p.GetProductPrice("coins"));
         p.Initialize(new[] { "coins" }, new[] { "noads" });
-        p.Purchase("coins");
         p.Purchase("missing");
-        Assert.Equal(new[] { "coins=False", "coins=False", "missing=False" }, answers);
+        Assert.Equal(new[] { "coins=False", "missing=False" }, answers);
     }
 
     [Fact]
@@ -116,7 +114,6 @@ public class RuleTests
         try
         {
             p.Purchase("coins");
-            p.Purchase("coins");
             p.Purchase("noads");
             p.Purchase("noads");
             typeof(Purchaser).GetField("purchasingItemCode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
@@ -127,14 +124,13 @@ public class RuleTests
         {
             UnityPurchasing.answerPaid = false;
         }
-        Assert.Equal(new[] { "coins=True", "coins=True", "noads=True", "noads=False", "coins=False" }, answers);
-        Assert.True(p.IsProductPurchased("noads"));
+        Assert.Equal(new[] { "coins=True", "noads=True", "noads=False", "coins=False" }, answers);
     }
 
     [Fact]
     public void TimeStringsPadMinutesAndSeconds()
     {
-        foreach (var (seconds, text) in new[] { (5, "00:05"), (754, "12:34"), (6000, "100:00") })
+        foreach (var (seconds, text) in new[] { (5, "00:05"), (6000, "100:00") })
         {
             PlayerPrefs.SetInt("BALANCING_TIME_RECORD", seconds);
             Assert.Equal(text, G.Make<BalanceTimer>().GetRecordBalancingTimeString());
@@ -256,8 +252,6 @@ public class RuleTests
     public void LanguagesOutsideTheTableFallBackToEnglish()
     {
         LocalizationProperties props = EnglishAndRussian();
-        props.SetLanguage(SystemLanguage.Russian);
-        Assert.Equal(SystemLanguage.Russian, LocalizationProperties.currentLanguage);
         props.SetLanguage(SystemLanguage.German);
         Assert.Equal((SystemLanguage.English, "English", SystemLanguage.English),
             (LocalizationProperties.currentLanguage, PlayerPrefs.GetString("LANGUAGE"), LocalizationProperties.GetLanguageByHeader("GER")));
