@@ -32,8 +32,11 @@ public class AchManager : MonoBehaviour
     void OnDestroy()
     {
         GameManager.OnGameStart -= ResetSessionValues;
-        instance = null;
-        isInitialized = false;
+        if (instance == this)
+        {
+            instance = null;
+            isInitialized = false;
+        }
     }
 
     void CreateSingleton()

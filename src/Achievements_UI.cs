@@ -80,5 +80,6 @@ public class Achievements_UI : MonoBehaviour
     {
         icon.sprite = aui.icon;
         aName.text = aui.aName;
+        description.text = aui.description;
     }
 }

@@ -412,7 +412,7 @@ public class Bird : MonoBehaviour
             x = left;
         }
 
-        y = Random.Range(minHeigh, maxHeigh);
+        y = Camera.main.ViewportToWorldPoint(new Vector3(0, Random.Range(minHeigh, maxHeigh), viewPort.z)).y;
 
         return new Vector2(x, y);
     }

@@ -15,6 +15,11 @@ public class BirdClick : MonoBehaviour
         CustomInput.OnBirdClick += Click;
     }
 
+    private void OnDestroy()
+    {
+        CustomInput.OnBirdClick -= Click;
+    }
+
     private void Click(BirdClick bc)
     {
         if(bc != this)

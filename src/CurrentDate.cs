@@ -85,22 +85,27 @@ public class CurrentDate : MonoBehaviour {
     void ParseDownloadedDateTime(string data) {
         Log("Получили информацию из интернета: " + data);
 
-        string[] dataString = data.Split('/');
-        string[] dateString = dataString[0].Split('.');
+        try {
+            string[] dataString = data.Split('/');
+            string[] dateString = dataString[0].Split('.');
 
-        int days = ConvertToInt(dateString[0]);
-        int month = ConvertToInt(dateString[1]);
-        int years = ConvertToInt(dateString[2]);
+            int days = ConvertToInt(dateString[0]);
+            int month = ConvertToInt(dateString[1]);
+            int years = ConvertToInt(dateString[2]);
 
-        string[] timeString = dataString[1].Split(':');
+            string[] timeString = dataString[1].Split(':');
 
-        int hour = ConvertToInt(timeString[0]);
-        int minute = ConvertToInt(timeString[1]);
-        int second = ConvertToInt(timeString[2]);
+            int hour = ConvertToInt(timeString[0]);
+            int minute = ConvertToInt(timeString[1]);
+            int second = ConvertToInt(timeString[2]);
 
-        dateTime = new DateTime(years, month,
-            days, hour,
-            minute, second);
+            dateTime = new DateTime(years, month,
+                days, hour,
+                minute, second);
+        } catch (Exception) {
+            BreakDownloadingInfo();
+            return;
+        }
 
         fromServer = true;
 

@@ -83,8 +83,7 @@ public class LevelManager : MonoBehaviour
 
     public int GetScoresToNextLevel()
     {
-        int level = GetLevel();
-        return levels[level] - playerExperienceScores;
+        return GetNextLevelExperience() - playerExperienceScores;
     }
 
     public int GetLevel()
@@ -123,6 +122,11 @@ public class LevelManager : MonoBehaviour
     public float GetLevelScoresNormalizedFromScores(int fromScores)
     {
         int level = GetLevelFromScores(fromScores);
+
+        if (level == levels.Length)         // Если последний
+        {
+            return 1f;
+        }
         int start = fromScores - levels[level - 1];
         int end = levels[level] - levels[level - 1];
         return (float)start / (float)end;

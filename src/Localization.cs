@@ -192,6 +192,9 @@ public class Localization : MonoBehaviour
         if (langWords == null && !isInitialized)
             Load();
 
+        if (langWords == null)
+            return ID;
+
         int length = langWords.Length;
 
         for (int i = 0; i < length; i++)

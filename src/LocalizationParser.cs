@@ -44,7 +44,10 @@ public class LocalizationParser : MonoBehaviour
         }
 
         if (string.IsNullOrEmpty(webRequest.text))
+        {
             BreakDownloading();
+            yield break;
+        }
 
         GoogleSpreadsheetResponse googleResponse;
         googleResponse.text = webRequest.text;

@@ -26,6 +26,11 @@ public class QuestManager : MonoBehaviour
         GameManager.OnGameStart += ResetQuests;
     }
 
+    void OnDestroy()
+    {
+        GameManager.OnGameStart -= ResetQuests;
+    }
+
     void ResetQuests()
     {
         currentQuest1.Reset();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class RateMeScreenLoaderInfo
@@ -36,11 +37,12 @@ public class RateMeScreenLoaderInfo
     {
         if (PlayerPrefs.HasKey(PREF_KEY_LAST_VIEW) == false)
         {
-            PlayerPrefs.SetString(PREF_KEY_LAST_VIEW, DateTime.Now.ToString());
+            PlayerPrefs.SetString(PREF_KEY_LAST_VIEW, DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
 
         string rowString = PlayerPrefs.GetString(PREF_KEY_LAST_VIEW);
-        DateTime date = DateTime.Parse(rowString);
+        DateTime date;
+        DateTime.TryParse(rowString, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
 
         return date;
     }
@@ -64,7 +66,7 @@ public class RateMeScreenLoaderInfo
 
     private void RememberLastShowTime()
     {
-        PlayerPrefs.SetString(PREF_KEY_LAST_VIEW, DateTime.Now.ToString());        
+        PlayerPrefs.SetString(PREF_KEY_LAST_VIEW, DateTime.Now.ToString(CultureInfo.InvariantCulture));        
     }
 
     public static void SetNeedByLevel(int newLevel)

@@ -30,6 +30,11 @@ public class ScoresToMoneyConverter : MonoBehaviour
         GameManager.OnGameStart += GameStarted;
     }
 
+    void OnDestroy()
+    {
+        GameManager.OnGameStart -= GameStarted;
+    }
+
     void GameStarted()
     {
         Reset();

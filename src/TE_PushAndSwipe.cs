@@ -120,9 +120,12 @@ public class TE_PushAndSwipe : MonoBehaviour
         cg.alpha = 0;
         cg.transform.localScale = Vector3.zero;
 
+        CanvasGroup nextCG = poolCG;
         Stop();
 
         disappearanceWork = false;
+        if (nextCG != null)
+            Play(nextCG);
     }
 
     void PreSetupDisappearance()

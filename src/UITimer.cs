@@ -39,6 +39,12 @@ public class UITimer : MonoBehaviour
         GameManager.OnGameStart += ResetInfo;
     }
 
+    private void OnDestroy()
+    {
+        BalanceTimer.OnOneSecondLeft -= ActionsOneSecondLeft;
+        GameManager.OnGameStart -= ResetInfo;
+    }
+
     private void ActionsOneSecondLeft(int currentSessionTime)
     {
         UpdateInfo(currentSessionTime);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -329,8 +330,9 @@ public class JobTests : IDisposable
         go.SetActive(false);
         go.AddComponent<Animator>();
         Achievements_UI toast = go.AddComponent<Achievements_UI>();
-        Text title = G.Make<Text>();
+        Text title = G.Make<Text>(), description = G.Make<Text>();
         G.Set(toast, "aName", title);
+        G.Set(toast, "description", description);
         G.Set(toast, "icon", G.Make<Image>());
         G.Set(toast, "animClipDuration", 1f);
         G.Set(toast, "achievementDuration", 2f);
@@ -338,9 +340,9 @@ public class JobTests : IDisposable
         Achievements_UI.Show(null, "A", "a");
         Achievements_UI.Show(null, "B", "b");
         Host.Run(2f);
-        Assert.Equal(("A", false), (title.text, go.GetComponent<Animator>().GetBool("hide")));
+        Assert.Equal(("A", "a", false), (title.text, description.text, go.GetComponent<Animator>().GetBool("hide")));
         Host.Run(2.5f);
-        Assert.Equal(("B", true), (title.text, go.GetComponent<Animator>().GetBool("hide")));
+        Assert.Equal(("B", "b", true), (title.text, description.text, go.GetComponent<Animator>().GetBool("hide")));
     }
 
     [Fact]
@@ -465,7 +467,7 @@ public class JobTests : IDisposable
     {
         G.Launch();
         RateMeScreen rate = RateMeScreen.instance;
-        void Due() => PlayerPrefs.SetString("RATE_ME_DATE_TIME", DateTime.Now.AddMinutes(-5).ToString());
+        void Due() => PlayerPrefs.SetString("RATE_ME_DATE_TIME", DateTime.Now.AddMinutes(-5).ToString(CultureInfo.InvariantCulture));
         Due();
         ToMenuAndBack();
         Assert.False(G.Shown(rate));
@@ -512,7 +514,7 @@ public class JobTests : IDisposable
                     HttpListenerContext c = await server.GetContextAsync();
                     if (c.Request.Url.AbsolutePath == "/slow")
                         continue;
-                    byte[] body = Encoding.UTF8.GetBytes("25.12.2023/13:45:30");
+                    byte[] body = Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath == "/odd" ? "2023-12-25 13:45" : "25.12.2023/13:45:30");
                     c.Response.OutputStream.Write(body, 0, body.Length);
                     c.Response.Close();
                 }
@@ -526,11 +528,14 @@ public class JobTests : IDisposable
             date.url = url + "slow";
             date.GetTime();
             G.Until(() => got.Count == 2);
+            date.url = url + "odd";
+            date.GetTime();
+            G.Until(() => got.Count == 3);
         }
         date.url = "http://127.0.0.1:1/GetTime.php";
         date.GetTime();
-        G.Until(() => got.Count == 3);
-        Assert.Equal(new[] { true, false, false }, got.Select(g => g.Item2));
+        G.Until(() => got.Count == 4);
+        Assert.Equal(new[] { true, false, false, false }, got.Select(g => g.Item2));
         Assert.InRange(CurrentDate.dateTime, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
         Assert.Equal(DateTimeKind.Utc, CurrentDate.dateTime.Kind);
     }
@@ -607,6 +612,13 @@ public class JobTests : IDisposable
         Assert.Equal((1f, Vector3.one, false), (group.alpha, group.transform.localScale, later.gameObject.activeSelf));
         Host.Run(1.6f);
         Assert.Equal((0f, Vector3.zero), (group.alpha, group.transform.localScale));
+        CanvasGroup next = G.Make<CanvasGroup>();
+        next.alpha = 0f;
+        effect.Play(group);
+        Host.Run(1.5f);
+        effect.Play(next);
+        Host.Run(2.5f);
+        Assert.Equal((0f, 1f), (group.alpha, next.alpha));
 
         AnimationTrigger trigger = G.Make<AnimationTrigger>();
         var fired = new List<int>();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -26,7 +27,8 @@ public class RuleTests
         lm = G.Make<LevelManager>();
         Assert.Equal(700, LevelManager.playerExperienceScores);
         lm.AddPlayerExperience(136300 - 700);
-        Assert.Equal((30, 9999999), (lm.GetLevel(), lm.GetNextLevelExperience()));
+        Assert.Equal((30, 9999999, 1f, 9999999 - 136300),
+            (lm.GetLevel(), lm.GetNextLevelExperience(), lm.GetLevelScoresNormalized(), lm.GetScoresToNextLevel()));
     }
 
     [Fact]
@@ -173,13 +175,25 @@ public class RuleTests
         void Shown(int secondsAgo)
         {
             info.Reset();
-            PlayerPrefs.SetString("RATE_ME_DATE_TIME", DateTime.Now.AddSeconds(-secondsAgo).ToString());
+            PlayerPrefs.SetString("RATE_ME_DATE_TIME", DateTime.Now.AddSeconds(-secondsAgo).ToString(CultureInfo.InvariantCulture));
         }
         Shown(300);
         Host.Frame(30f);
         RateMeScreenLoaderInfo.SetNeedByLevel(5);
         Assert.False(RateMeScreenLoaderInfo.needToShow);   // under 40 s of play
         Host.Frame(11f);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            info.Reset();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Assert.False(RateMeScreenLoaderInfo.didNotShowLongTime);   // shown just now, under another culture
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Shown(30);
         RateMeScreenLoaderInfo.SetNeedByLevel(5);
         Assert.False(RateMeScreenLoaderInfo.didNotShowLongTime);
@@ -234,6 +248,7 @@ public class RuleTests
         int changed = 0;
         Localization.OnLanguageChanged += () => changed++;
         Localization loc = Start(new Uri(online).AbsoluteUri);
+        Assert.Equal("HI", loc.GetWord("HI"));
         G.Until(() => changed > 0);
         Assert.Equal(("web", "LATE"), (loc.GetWord("HI"), loc.GetWord("LATE")));
         loc.language = Language.Russuan;
