@@ -41,7 +41,7 @@ public class RateMeScreenLoaderInfo
         }
 
         string rowString = PlayerPrefs.GetString(PREF_KEY_LAST_VIEW);
-        DateTime date;
+        DateTime date;      // a time saved in another form stays MinValue: shown long ago
         DateTime.TryParse(rowString, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
 
         return date;
