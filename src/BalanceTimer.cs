@@ -83,7 +83,7 @@ public class BalanceTimer : MonoBehaviour {
 
         RegisterBalanceTimeScores();
 
-        RegisterTimeScoresWighSeatingBirds();
+        RegisterTimeScoresWithSeatingBirds();
 
         RegisterTimeQuest();
 
@@ -103,7 +103,7 @@ public class BalanceTimer : MonoBehaviour {
         SessionScores.instance.AddSessionTimeScores();
     }
 
-    void RegisterTimeScoresWighSeatingBirds() {
+    void RegisterTimeScoresWithSeatingBirds() {
         SessionScores.instance.AddBirdSeatingTimeScores(birdsCount);
     }
 

@@ -200,7 +200,7 @@ public class Bird : MonoBehaviour
     }
     #endregion
 
-    #region Start_Stop_Carutine
+    #region Start_Stop_Coroutine
     private void FlyHorizontal(bool _play)
     {
         StopCoroutine("FlyHorizontalAsync");
@@ -246,7 +246,7 @@ public class Bird : MonoBehaviour
             AchManager.instance.IncrementAchievementValue(AchType.KickBirdsAT, 1);
         }
 
-        SessionScores.instance.AddKickingBidrScores();
+        SessionScores.instance.AddKickingBirdsScores();
         PopupController.instance.MakePopupCloud(transform);
 
         RegisterKickingBirds();
@@ -365,12 +365,12 @@ public class Bird : MonoBehaviour
         speed = Random.Range(minSpeed, maxSpeed) * boost;
         transform.rotation = new Quaternion(0, 0, 0, 1);
 
-        float minDistanse = speed * 1.1f;
+        float minDistance = speed * 1.1f;
         float distance = Vector2.Distance(transform.position, target);
         Vector2 direction = target - (Vector2)transform.position;
         SetMirrored(direction);
 
-        while (distance > minDistanse)
+        while (distance > minDistance)
         {
             while (IsPause())
             {

@@ -125,13 +125,13 @@ public class CurrentDate : MonoBehaviour {
     }
 
     void SetLocalDateTime() {
-        dateTime = ConvertToUFC(DateTime.Now);
+        dateTime = ConvertToUTC(DateTime.Now);
         fromServer = false;
 
         NotifyAboutParsedDateTime();
     }
 
-    DateTime ConvertToUFC(DateTime _dateTime) {
+    DateTime ConvertToUTC(DateTime _dateTime) {
         return TimeZone.CurrentTimeZone.ToUniversalTime(_dateTime);
     }
 

@@ -99,8 +99,8 @@ public class GameOverScreen : UIScreen
         {
             RegisterNewLevel(newExperienceScores);
 
-            Coroutine rourineToEnd = experienceBars.ShowTransiteLevelAnimation(oldExperienceNormalized);
-            yield return rourineToEnd;
+            Coroutine routineToEnd = experienceBars.ShowTransiteLevelAnimation(oldExperienceNormalized);
+            yield return routineToEnd;
 
             oldExperienceNormalized = 0f;           
             ShowNewLevelPopup();

@@ -13,8 +13,8 @@ public class GameOverScreenBars : MonoBehaviour
     [SerializeField]
     public float transitionDuration;
 
-    private float oldValueNormalzed;
-    private float newValueMormalized;
+    private float oldValueNormalized;
+    private float newValueNormalized;
     private bool isBusy;
 
     public void PreSetupBars()
@@ -30,7 +30,7 @@ public class GameOverScreenBars : MonoBehaviour
     {
         if (isBusy == false)
         {
-            oldValueNormalzed = fromValueNormalized;
+            oldValueNormalized = fromValueNormalized;
 
             isBusy = true;
             return StartCoroutine("TransiteAnimationAsync");
@@ -59,7 +59,7 @@ public class GameOverScreenBars : MonoBehaviour
 
     private void ApplyFillingInToValue(float transitionNormalized, float toValue)
     {
-        float newValue = Mathf.Lerp(oldValueNormalzed, toValue, transitionNormalized);
+        float newValue = Mathf.Lerp(oldValueNormalized, toValue, transitionNormalized);
         newExperienceBar.value = newValue;
     }
 
@@ -73,8 +73,8 @@ public class GameOverScreenBars : MonoBehaviour
     {
         if(isBusy == false)
         {
-            oldValueNormalzed = fromValueNormalized;
-            newValueMormalized = toValueNormalized;
+            oldValueNormalized = fromValueNormalized;
+            newValueNormalized = toValueNormalized;
 
             isBusy = true;
             return StartCoroutine("ExperienceAnimation");
@@ -90,13 +90,13 @@ public class GameOverScreenBars : MonoBehaviour
         while (transitionNormalized < 1f)
         {
             yield return null;
-            ApplyFillingInToValue(transitionNormalized, newValueMormalized);
+            ApplyFillingInToValue(transitionNormalized, newValueNormalized);
 
             transitionNormalized += GetStep();
         }
 
         transitionNormalized = 1f;
-        ApplyFillingInToValue(transitionNormalized, newValueMormalized);
+        ApplyFillingInToValue(transitionNormalized, newValueNormalized);
 
         isBusy = false;
     }

@@ -80,7 +80,7 @@ public class LocalizationDictionary : MonoBehaviour
 
     private void SignOnDownloadingSpreadsheet()
     {
-        if (IsNotAndroidPlatform())
+        if (IsNotMobilePlatform())
         {
             spreadsheetParser.DownloadSpreadsheet(onlineSpreadsheetTitle);
             LocalizationParser.OnSpreadsheetDownloaded += OnGoogleSpreadsheetDownloaded;
@@ -91,14 +91,14 @@ public class LocalizationDictionary : MonoBehaviour
         }
     }
 
-    private bool IsNotAndroidPlatform()
+    private bool IsNotMobilePlatform()
     {
         return !Application.isMobilePlatform;
     }
 
     private void OnGoogleSpreadsheetDownloaded(GoogleSpreadsheetResponse response)
     {
-        UnsignOnGoogleDownloaingSpreadsheet();
+        UnsignOnGoogleDownloadingSpreadsheet();
         LogDownloadingInfo(response);
 
         if (response.error)
@@ -114,7 +114,7 @@ public class LocalizationDictionary : MonoBehaviour
         NotifyAboutLanguageChanging();
     }
 
-    private void UnsignOnGoogleDownloaingSpreadsheet()
+    private void UnsignOnGoogleDownloadingSpreadsheet()
     {
         LocalizationParser.OnSpreadsheetDownloaded -= OnGoogleSpreadsheetDownloaded;
     }

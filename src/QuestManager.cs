@@ -78,11 +78,11 @@ public class QuestManager : MonoBehaviour
 
     Quest GetQuestFromListByType(QuestType type)
     {
-        foreach (Quest anyQwest in quests)
+        foreach (Quest anyQuest in quests)
         {
-            if (anyQwest.type == type)
+            if (anyQuest.type == type)
             {
-                return anyQwest;
+                return anyQuest;
             }
         }
 
@@ -164,11 +164,11 @@ public class QuestManager : MonoBehaviour
 
         if (IsFirstQuest(quest) == true)
         {
-            recreatedQuest = ReIinitializeQuest(ref currentQuest1, currentQuest2.type);
+            recreatedQuest = ReinitializeQuest(ref currentQuest1, currentQuest2.type);
         }
         else
         {
-            recreatedQuest = ReIinitializeQuest(ref currentQuest2, currentQuest1.type);
+            recreatedQuest = ReinitializeQuest(ref currentQuest2, currentQuest1.type);
         }
         return recreatedQuest;
     }
@@ -178,7 +178,7 @@ public class QuestManager : MonoBehaviour
         return (quest == currentQuest1);
     }
 
-    Quest ReIinitializeQuest(ref Quest quest, QuestType exceptType)
+    Quest ReinitializeQuest(ref Quest quest, QuestType exceptType)
     {
         QuestType newType = QuestRandomizer.GetRandomQuestTypeExcept(exceptType);
         quest = InitializeQuest(quest, newType);

@@ -65,7 +65,7 @@ public class SessionScores : MonoBehaviour
         birdSeatingTimeScores += birdSeatingTimeMultiple * birdCountSeatAtTheTime;
     }
 
-    public void AddKickingBidrScores()
+    public void AddKickingBirdsScores()
     {
         kickingBirdsScores += kickingBirdsMultiple;
     }

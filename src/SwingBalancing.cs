@@ -27,7 +27,7 @@ public class SwingBalancing : MonoBehaviour
 	float acceleration { get; set; }
 	float timeAcceleration{ get; set; }
 	float resistance, speed, swingSpeed;
-	float arcHalfLenght, arcLength;
+	float arcHalfLength, arcLength;
 	int clockwiseRotation;
 	bool isBalancing;
 	const float RESISTANCE_MULTIPLE = 4f;
@@ -57,7 +57,7 @@ public class SwingBalancing : MonoBehaviour
 		joint = GetComponent<HingeJoint2D>();
 		rb2D = GetComponent<Rigidbody2D>();
 		arcLength = joint.limits.max - joint.limits.min;
-		arcHalfLenght = arcLength / 2;
+		arcHalfLength = arcLength / 2;
 		timeAcceleration = DEFAULT_ACCELERATION;
 	}
 	#endregion
@@ -205,7 +205,7 @@ public class SwingBalancing : MonoBehaviour
 
 	float GetSwingStateNormalized()
 	{
-		return (arcHalfLenght - joint.jointAngle) / arcLength;
+		return (arcHalfLength - joint.jointAngle) / arcLength;
 	}
 
 	void CheckScream(float angleNormalized)

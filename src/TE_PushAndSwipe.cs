@@ -113,7 +113,7 @@ public class TE_PushAndSwipe : MonoBehaviour
 
         while (timer < 1)
         {
-            DisppearanceStep();
+            DisappearanceStep();
             yield return null;
         }
 
@@ -136,7 +136,7 @@ public class TE_PushAndSwipe : MonoBehaviour
         timer = 0;
     }
 
-    void DisppearanceStep()
+    void DisappearanceStep()
     {
         step = Time.deltaTime / disappearanceDuration;
         cg.alpha -= step;

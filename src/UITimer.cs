@@ -55,10 +55,10 @@ public class UITimer : MonoBehaviour
 
     private void UpdateInfo(int currentTime)
     {
-        textField.text = ConvertTimeTostring(currentTime);
+        textField.text = ConvertTimeToString(currentTime);
     }
 
-    private string ConvertTimeTostring(int time)
+    private string ConvertTimeToString(int time)
     {
         string timeString = time.ToString();
 
