@@ -106,7 +106,7 @@ public class Bird : MonoBehaviour
 
         skin = Instantiate(skinPrefs[randomIndex], transform);
         skin.transform.localPosition = Vector2.zero;
-        skin.transform.localRotation = new Quaternion(0, 0, 0, 1);
+        skin.transform.localRotation = Quaternion.identity;
     }
 
     public void Fly()
@@ -167,12 +167,11 @@ public class Bird : MonoBehaviour
         Vector2 worldPosition = new Vector2(x, y);
 
         transform.position = worldPosition;
-        transform.rotation = new Quaternion(0, 0, 0, 1);
+        transform.rotation = Quaternion.identity;
     }
 
     private void SetRandomSeat()
     {
-        seat = false;
         seat = Random.Range(0, 100) < chanceToSeat;
 
         if (seat)
@@ -363,7 +362,7 @@ public class Bird : MonoBehaviour
 
         SetRealParent();
         speed = Random.Range(minSpeed, maxSpeed) * boost;
-        transform.rotation = new Quaternion(0, 0, 0, 1);
+        transform.rotation = Quaternion.identity;
 
         float minDistance = speed * 1.1f;
         float distance = Vector2.Distance(transform.position, target);
@@ -429,12 +428,10 @@ public class Bird : MonoBehaviour
 
     private void SeatOnPlayer()
     {
-        Transform skin = SkinController.instance.skinTransform;
-
         transform.SetParent(targetPoint);
 
         transform.rotation = targetPoint.rotation;
-        this.skin.GetComponent<BirdSkinController>().SetBirdState(BirdState.Seat);
+        skin.GetComponent<BirdSkinController>().SetBirdState(BirdState.Seat);
 
         int clockwise = BirdPointManager.instance.GetPointClockwise(targetPoint);
         SwingBalancing.instance.StartBirdImpulse(clockwise);

@@ -41,7 +41,7 @@ public class CloudMotion : MonoBehaviour
 	void Switch()
 	{
 		transform.position = startPoint.position;
-		sr.flipX = Random.Range(0, 2) == 1? true: false;
+		sr.flipX = Random.Range(0, 2) == 1;
 		speed = Random.Range(minSpeed, maxSpeed);
 	}
 }

@@ -57,7 +57,7 @@ public class LevelManager : MonoBehaviour
 
     int Previous(int numb)
     {
-        return numb = numb - 1;
+        return numb - 1;
     }
 
     void LoadPlayerExperience()
@@ -129,7 +129,7 @@ public class LevelManager : MonoBehaviour
         }
         int start = fromScores - levels[level - 1];
         int end = levels[level] - levels[level - 1];
-        return (float)start / (float)end;
+        return (float)start / end;
     }
 
     [ContextMenu("Reset level info")]

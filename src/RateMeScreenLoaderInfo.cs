@@ -30,7 +30,7 @@ public class RateMeScreenLoaderInfo
 
     private void TestLoadDateTime()
     {
-        DateTime time = LoadDateTime();
+        LoadDateTime();
     }
 
     private static DateTime LoadDateTime()
