@@ -15,7 +15,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// One test a job of DESIGN.md section 5, through MainScene as the example builds it.
+// One test a job of the game, through MainScene as the example builds it.
 public class JobTests : IDisposable
 {
     public void Dispose()
@@ -31,7 +31,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J01_TutorialOnFirstLaunchTwoTapsThenSkipped()
+    public void TutorialOnFirstLaunchTwoTapsThenSkipped()
     {
         G.Fresh();
         Scenes.Register();
@@ -53,7 +53,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J02_GdprGatesTheMenuUntilAgreed()
+    public void GdprGatesTheMenuUntilAgreed()
     {
         G.Launch(agreed: false);
         Assert.True(G.Shown(MainMenuScreen.instance) && !G.Shown(GDPRScreen.instance));
@@ -76,7 +76,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J03_RoundCountsDownDriftsIsHeldAndEndsAtALimit()
+    public void RoundCountsDownDriftsIsHeldAndEndsAtALimit()
     {
         G.Launch();
         GameScreen game = GameScreen.instance;
@@ -107,7 +107,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J04_BirdsLandOnAFreePointWeighAndFlyAwayForScores()
+    public void BirdsLandOnAFreePointWeighAndFlyAwayForScores()
     {
         G.Launch(() => G.SetQuests(QuestType.HoldBirdsSession, 99, QuestType.HoldBirdsTotal, 99));
         G.Play();
@@ -128,7 +128,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J05_TappingABirdKicksItAwayOnce()
+    public void TappingABirdKicksItAwayOnce()
     {
         G.Launch(() => G.SetQuests(QuestType.KickBirdsSession, 99, QuestType.KickBirdsTotal, 99));
         G.Play();
@@ -158,7 +158,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J06_GameOverShowsTimeCoinsExperienceAndLevelReward()
+    public void GameOverShowsTimeCoinsExperienceAndLevelReward()
     {
         G.Launch();
         int start = LevelManager.instance.GetNextLevelExperience() - 10, rate = ScoresToMoneyConverter.instance.scoresToMoneyExchangeRate;
@@ -200,7 +200,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J07_WatchingTheVideoDoublesTheRoundsCoins()
+    public void WatchingTheVideoDoublesTheRoundsCoins()
     {
         G.Launch();
         int rate = ScoresToMoneyConverter.instance.scoresToMoneyExchangeRate;
@@ -221,7 +221,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J08_EveryThirdRoundStartsAfterAVideo()
+    public void EveryThirdRoundStartsAfterAVideo()
     {
         G.Launch();
         var videos = new List<bool>();
@@ -240,7 +240,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J09_PauseShowsQuestsContinueCountsDownMenuStops()
+    public void PauseShowsQuestsContinueCountsDownMenuStops()
     {
         G.Launch();
         G.Play();
@@ -279,7 +279,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J10_QuestCompletesRewardsIsReplacedAndSaved()
+    public void QuestCompletesRewardsIsReplacedAndSaved()
     {
         G.Launch(() => G.SetQuests(QuestType.HoldTimeSession, 2, QuestType.BalanceCount, 3));
         G.Play();
@@ -311,7 +311,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J11_AchievementsLevelUpSessionValuesRestartToastsQueue()
+    public void AchievementsLevelUpSessionValuesRestartToastsQueue()
     {
         G.Launch();
         AchManager ach = AchManager.instance;
@@ -346,7 +346,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J12_ShopBuysWithEnoughCoinsAndSelectsOwnedItems()
+    public void ShopBuysWithEnoughCoinsAndSelectsOwnedItems()
     {
         G.Launch();
         ScrOb_ShopItem cowboy = ShopBase.instance.skins[1], ninja = ShopBase.instance.skins[2], pixel = ShopBase.instance.boards[2];
@@ -376,7 +376,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J13_BankSellsAProCoinPackAndTheStoreRefusesRealMoney()
+    public void BankSellsAProCoinPackAndTheStoreRefusesRealMoney()
     {
         G.Launch();
         ScrOb_BankItem realPack = ShopBase.instance.bankItems[0], proPack = ShopBase.instance.bankItems[1];
@@ -419,7 +419,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J14_SettingsMuteSoundAndSwitchLanguage()
+    public void SettingsMuteSoundAndSwitchLanguage()
     {
         G.Launch();
         Assert.Null(G.Click("Settings"));
@@ -444,7 +444,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J15_DictionaryFromCsvAndAFailedDownloadFallsBackOffline()
+    public void DictionaryFromCsvAndAFailedDownloadFallsBackOffline()
     {
         G.Launch(() => PlayerPrefs.SetString("LANGUAGE", "Russian"));
         Assert.Equal(("Мы используем ваши данные для показа рекламы и подсчёта игр.\nНажмите ОК, чтобы согласиться.", "EMPTY_EMPTY"),
@@ -463,7 +463,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J16_RateMeShowsOnReturnToMenuWhenDue()
+    public void RateMeShowsOnReturnToMenuWhenDue()
     {
         G.Launch();
         RateMeScreen rate = RateMeScreen.instance;
@@ -493,7 +493,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J17_CurrentDateFromTheTimeServerElseLocalUtc()
+    public void CurrentDateFromTheTimeServerElseLocalUtc()
     {
         G.Fresh();
         var got = new List<(DateTime, bool)>();
@@ -541,7 +541,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J18_MoneyPanelRecordAcrossLaunchesAndHardReset()
+    public void MoneyPanelRecordAcrossLaunchesAndHardReset()
     {
         G.Launch(() => PlayerPrefs.SetInt("PRO_MONEY", 3));
         MoneyPanel panel = MainMenuScreen.instance.GetComponentInChildren<MoneyPanel>();
@@ -566,7 +566,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J19_WorldEffectsFollowTimeAndTheSwing()
+    public void WorldEffectsFollowTimeAndTheSwing()
     {
         G.Launch();
         Transform cloud = Object.FindObjectsOfType<CloudMotion>().Single().transform;
@@ -590,7 +590,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J19_PopupsDeactivateAfterTheirTimeAndTextEffectsPlay()
+    public void PopupsDeactivateAfterTheirTimeAndTextEffectsPlay()
     {
         G.Launch();
         PopupController popups = PopupController.instance;
